@@ -24,10 +24,12 @@ namespace FingerPrint
         	String sResult = String.Empty;
             try
             {
-                ManagementObjectSearcher win32Baseboard = new ManagementObjectSearcher(GetWmiQuery(pClass, pProperty, pFilter));
+                using ManagementObjectSearcher win32Baseboard = new ManagementObjectSearcher(GetWmiQuery(pClass, pProperty, pFilter));
+                using var sObjects = win32Baseboard.Get();
                 // Only the first returned object is read; a null property yields an empty string.
-                foreach (ManagementObject mObject in win32Baseboard.Get())
+                foreach (ManagementObject mObject in sObjects)
                 {
+                    using var sObject = mObject;
                     if (mObject[pProperty] != null)
                     {
                         sResult = mObject[pProperty].ToString();
@@ -41,11 +43,10 @@ namespace FingerPrint
             }
             catch (Exception)
             {
-                
+                throw;
             }
 
-            // Reached when the query returns nothing or throws, so the caller gets an empty
-            // string.
+            // Reached when the query returns nothing, so the caller gets an empty string.
             return sResult;
         }
         static void Main()

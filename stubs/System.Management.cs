@@ -10,7 +10,7 @@ using System.Text.RegularExpressions;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : ComponentModel.Component
     {
         private readonly String mQuery;
 
@@ -19,23 +19,28 @@ namespace System.Management
             mQuery = pQuery;
         }
 
-        public IEnumerable<ManagementObject> Get()
+        public ManagementObjectCollection Get()
         {
             Match sQuery = Regex.Match(mQuery, @"^SELECT \S+ FROM (\w+)(?: WHERE (\w+)=(.*))?$");
             var sRepository = JsonSerializer.Deserialize<Dictionary<String, List<Dictionary<String, String>>>>(
                 File.ReadAllText(Environment.GetEnvironmentVariable("WMI_REPOSITORY")));
             if (!sRepository.TryGetValue(sQuery.Groups[1].Value, out var sInstances))
             {
-                return Enumerable.Empty<ManagementObject>();
+                return [];
             }
 
-            return sInstances
+            return [.. sInstances
                 .Select(p => new ManagementObject(p))
-                .Where(p => !sQuery.Groups[2].Success || p[sQuery.Groups[2].Value] == sQuery.Groups[3].Value);
+                .Where(p => !sQuery.Groups[2].Success || p[sQuery.Groups[2].Value] == sQuery.Groups[3].Value)];
         }
     }
 
-    public class ManagementObject
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
+    {
+        public void Dispose() { }
+    }
+
+    public class ManagementObject : ComponentModel.Component
     {
         private readonly Dictionary<String, String> mProperties;
 
