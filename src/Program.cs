@@ -24,8 +24,8 @@ namespace FingerPrint
         	String sResult = String.Empty;
             try
             {
-                using ManagementObjectSearcher win32Baseboard = new ManagementObjectSearcher(GetWmiQuery(pClass, pProperty, pFilter));
-                using var sObjects = win32Baseboard.Get();
+                using ManagementObjectSearcher sSearcher = new ManagementObjectSearcher(GetWmiQuery(pClass, pProperty, pFilter));
+                using var sObjects = sSearcher.Get();
                 // Only the first returned object is read; a null property yields an empty string.
                 foreach (ManagementObject mObject in sObjects)
                 {
