@@ -62,7 +62,7 @@ namespace FingerPrint
                 byte[] raw = sha1.ComputeHash(Encoding.UTF8.GetBytes(rawPassport));
                 // Each of the 20 hash bytes becomes two uppercase hex digits, giving 40
                 // characters.
-                Console.WriteLine(String.Join("", raw.Select(b => b.ToString("X2")).ToArray()));
+                Console.WriteLine(String.Join("", raw.Select(b => b.ToString("X2"))));
             }
         }
     }
